@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using log4net;
+using time.track.logic.Dtos;
+
+namespace time.track.logic.Objects
+{
+    /// <summary>
+    /// One employee on one day, with schedule, vacation, absence and holiday flags and the colours
+    /// used to draw that day.
+    /// </summary>
+    public class EmployeesCalendar
+    {
+        protected static readonly ILog _logger = LogManager.GetLogger(typeof(EmployeesCalendar));
+        private readonly Logic _logic;
+
+        public DateTime Date { get; set; }
+        public string IdEmployees { get; set; }
+        public int Number { get; set; }
+        public string Name { get; set; }
+        public string IdSchedules { get; set; }
+        public string ScheduleName { get; set; }
+        public string ScheduleAbbreviation { get; set; }
+        public string ScheduleInfo { get; set; }
+        public bool OnVacations { get; set; }
+        public string VacationsCode { get; set; }
+        public bool OnAbsences { get; set; }
+        public List<Absences> ListAbsences { get; set; }
+        public bool IsHoliday { get; set; }
+        public string TextColor { get; set; }
+        public string BackColor { get; set; }
+        public bool IsWeekend { get; set; }
+
+        public EmployeesCalendar(Logic logic)
+        {
+            _logic = logic;
+        }
+
+        /// <summary>
+        /// Builds one entry per employee per day from startDate up to, but not including, endDate;
+        /// an empty idEmployees means all cached employees.
+        /// </summary>
+        public List<EmployeesCalendar> GetListEmployeesCalendar(string idEmployees, DateTime startDate, DateTime endDate)
+        {
+            EmployeesCalendar av;
+            _logger.Debug("GetListEmployeesCalendar");
+            List<EmployeesCalendar> aws = new List<EmployeesCalendar>();
+            string text;
+
+            // The shared employee cache is filled lazily on first use and then reused by later
+            // calls.
+            if (_logic.Parameters.AllAuxTab.Employees == null)
+            {
+                _logic.Parameters.AllAuxTab.Employees = _logic.DbMethods.getAllEmployeesDetails("4a4ba34f-3395-4544-843c-db227dd9c1fb");
+            }
+
+            if (string.IsNullOrEmpty(idEmployees))
+            {
+                text = SharedUtils.ConvertDataTableToListString(_logic.Parameters.AllAuxTab.Employees, "idEmployees");
+            }
+            else
+            {
+                text = SharedUtils.CheckGuidStartAndEndChars(idEmployees);
+            }
+            _logger.Debug($"idEmployees: {text}");
+            DateTime firstDate = startDate;
+            foreach (EmployeesWorkResumeInformation res in _logic.Core.BuildEmployeesDataToWorkResume(text, startDate, endDate, false))
+            {
+                // startDate is moved forward by the inner loop, so it is reset for each employee.
+                startDate = firstDate;
+                while (startDate < endDate)
+                {
+                    try
+                    {
+                        ScheduleDto x = null; 
+                        if (res != null)
+                        {
+                            x = res.Schedules[startDate.Date];
+                        }
+
+                        if (x == null)
+                        {
+                            // Falls back to building the schedule on demand when the resume has
+                            // none for that day.
+                            x = new Schedules(_logic, idEmployees, startDate, true, true, false).SchedulesDto;
+                        }
+
+                        string text2 = "Black";
+                        string text3 = "White";
+                        DataRow[] array = res.DtVacations.Select(string.Concat("startDate >= '", SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")
+                                                               , "' AND startDate <= '", SharedUtils.DateTimeToString(SharedUtils.GetEndDay(startDate), "yyyy-MM-dd HH:mm:ss"), "'"));
+                        List<AbsenceWithReasonDto> dataAbsencesHours = res.ListAbsences.Where(absence => (absence.Absence.StartDate >= startDate && absence.Absence.StartDate <= SharedUtils.GetEndDay(startDate))).ToList();
+                                
+                        bool onAbsences = dataAbsencesHours.Count > 0;
+                        List<Absences> listAbsences = new List<Absences>();
+
+                        bool isHoliday;
+                        if (onAbsences)
+                        {
+                            foreach (var dr in dataAbsencesHours)
+                            {
+                                listAbsences.Add(new Absences(_logic, dr.Absence.IdAbsences.ToString(), dr.Absence.StartDate, dr.Absence.EndDate
+                                    , dr.Reason.IdReasons.ToString(), dr.Absence.NumberDays, dr.Absence.Hours, dr.Absence.Minutes
+                                    , dr.Reason.DiscountFromExpectedHours == 1, dr.Reason.CountToEffectiveHours, dr.Reason.DiscountFromCompensatoryBreak
+                                    , dr.Reason.TextColor, dr.Reason.BackColor, dr.Reason.Name, dr.Reason.Abbreviation, dr.Reason.CountAsDayOff));
+                            }
+                        }
+
+                        isHoliday = _logic.Core.VerifyHolidays(startDate, idEmployees);
+                        // Colour priority is vacation, then absence, then holiday, then weekend,
+                        // then the employee's schedule; a day matching none stays black on white.
+                        if (array.Length != 0)
+                        {
+                            text2 = _logic.Parameters.ParametersDto.VacationsTextColor;
+                            text3 = _logic.Parameters.ParametersDto.VacationsBackColor;
+                        }
+                        else if (onAbsences)
+                        {
+                            // The first absence of the day sets the colour when several fall on
+                            // the same day.
+                            text2 = listAbsences.FirstOrDefault().TextColor;
+                            text3 = listAbsences.FirstOrDefault().BackColor;
+                        }
+                        else if (isHoliday)
+                        {
+                            text2 = _logic.Parameters.ParametersDto.HolidaysTextColor;
+                            text3 = _logic.Parameters.ParametersDto.HolidaysBackColor;
+                        }
+                        else if (startDate.DayOfWeek == DayOfWeek.Sunday || startDate.DayOfWeek == DayOfWeek.Saturday)
+                        {
+                            text2 = _logic.Parameters.ParametersDto.WeekendsTextColor;
+                            text3 = _logic.Parameters.ParametersDto.WeekendsBackColor;
+                        }
+                        else if (x.EmployeeHasSchedule)
+                        {
+                            text2 = x.TextColor;
+                            text3 = x.Color;
+                        }
+                        av = new EmployeesCalendar(_logic)
+                        {
+                            Date = startDate,
+                            IdEmployees = res.Employee.IdEmployees.ToString(),
+                            Name = res.Employee.Name,
+                            Number = res.Employee.Number,
+                            IdSchedules = x.IdSchedules.ToString(),
+                            ScheduleName = x.Name,
+                            ScheduleAbbreviation = x.Abbreviation,
+                            ScheduleInfo = Utils.GetStartStopSchedule(x),
+                            OnVacations = array.Length > 0,
+                            VacationsCode = _logic.Parameters.ParametersDto.VacationsCode,
+                            OnAbsences = onAbsences,
+                            ListAbsences = listAbsences,
+                            BackColor = text3,
+                            TextColor = text2,
+                            IsHoliday = isHoliday,
+                            IsWeekend = startDate.DayOfWeek == DayOfWeek.Saturday || startDate.DayOfWeek == DayOfWeek.Sunday,
+                        };
+                        // The day is advanced only after the entry builds without error; if
+                        // anything above throws, the date does not move and the same day is
+                        // retried.
+                        startDate = startDate.AddDays(1.0);
+
+                        aws.Add(av);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Error($"Error on GetListEmployeesCalendar", ex);
+                    }
+                }
+            }
+            return aws;
+        }
+    }
+}
