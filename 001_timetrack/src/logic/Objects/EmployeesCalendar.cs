@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using log4net;
 using time.track.logic.Dtos;
+using SharedUtils = time.track.utils.Utilities;
 
 namespace time.track.logic.Objects
 {
@@ -157,17 +158,15 @@ namespace time.track.logic.Objects
                             IsHoliday = isHoliday,
                             IsWeekend = startDate.DayOfWeek == DayOfWeek.Saturday || startDate.DayOfWeek == DayOfWeek.Sunday,
                         };
-                        // The day is advanced only after the entry builds without error; if
-                        // anything above throws, the date does not move and the same day is
-                        // retried.
-                        startDate = startDate.AddDays(1.0);
-
                         aws.Add(av);
                     }
                     catch (Exception ex)
                     {
                         _logger.Error($"Error on GetListEmployeesCalendar", ex);
                     }
+                    // The day is advanced whether or not the entry built; a day that throws is
+                    // logged and left out.
+                    startDate = startDate.AddDays(1.0);
                 }
             }
             return aws;

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using time.track.logic.Dtos;
 using time.track.utils.Shared;
+using SharedUtils = time.track.utils.Utilities;
 
 namespace time.track.logic.Reporting
 {

@@ -1,0 +1,8 @@
+namespace time.track.logic.Dtos
+{
+    public class EmployeeDetailsDto
+    {
+        public EmployeeDto Employee { get; set; }
+        public DepartmentDto Department { get; set; }
+    }
+}
