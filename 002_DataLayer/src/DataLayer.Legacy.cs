@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -36,6 +37,17 @@ namespace DataLayer
                 column.ReadOnly = false;
             }
             return table;
+        }
+
+        /// <summary>
+        /// The ids of a comma-separated list in which each id may be quoted.
+        /// </summary>
+        private static List<string> SplitIdList(string listIds)
+        {
+            return (listIds ?? string.Empty)
+                .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(id => id.Trim(' ', '\''))
+                .ToList();
         }
 
         /// <summary>
@@ -93,11 +105,7 @@ namespace DataLayer
                 JOIN TaskManagement t ON p.idTaskManagement = t.idTaskManagement
                 WHERE p.idEmployees IN @IdEmployees AND p.startDate >= @StartDate AND p.startDate <= @StopDate
                 ORDER BY p.idEmployees, p.startDate";
-            var idEmployees = (listIdEmployees ?? string.Empty)
-                .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(id => id.Trim(' ', '\''))
-                .ToList();
-            return QueryDataTable(query, new { IdEmployees = idEmployees, StartDate = startDate, StopDate = stopDate });
+            return QueryDataTable(query, new { IdEmployees = SplitIdList(listIdEmployees), StartDate = startDate, StopDate = stopDate });
         }
 
         /// <summary>
