@@ -1,10 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Dapper;
 using time.track.logic.Dtos;
+using SharedUtils = time.track.utils.Utilities;
 using DataLayer.Repositories;
 
 namespace DataLayer
@@ -37,17 +37,6 @@ namespace DataLayer
                 column.ReadOnly = false;
             }
             return table;
-        }
-
-        /// <summary>
-        /// The ids of a comma-separated list in which each id may be quoted.
-        /// </summary>
-        private static List<string> SplitIdList(string listIds)
-        {
-            return (listIds ?? string.Empty)
-                .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(id => id.Trim(' ', '\''))
-                .ToList();
         }
 
         /// <summary>
@@ -105,7 +94,7 @@ namespace DataLayer
                 JOIN TaskManagement t ON p.idTaskManagement = t.idTaskManagement
                 WHERE p.idEmployees IN @IdEmployees AND p.startDate >= @StartDate AND p.startDate <= @StopDate
                 ORDER BY p.idEmployees, p.startDate";
-            return QueryDataTable(query, new { IdEmployees = SplitIdList(listIdEmployees), StartDate = startDate, StopDate = stopDate });
+            return QueryDataTable(query, new { IdEmployees = SharedUtils.SplitIdList(listIdEmployees), StartDate = startDate, StopDate = stopDate });
         }
 
         /// <summary>

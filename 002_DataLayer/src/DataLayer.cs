@@ -36,7 +36,7 @@ namespace DataLayer
                 ORDER BY a.idEmployees, a.startDate";
             // The input is a comma-separated list, and each id may be quoted. For example, "'a1',
             // 'b2',," becomes ["a1", "b2"]. A null or empty string gives an empty list.
-            var idEmployees = SplitIdList(listIdEmployees);
+            var idEmployees = SharedUtils.SplitIdList(listIdEmployees);
             // Dapper expands the IN @IdEmployees list into one parameter per id. The map callback
             // then receives an AbsenceDto and a ReasonDto in the order given in the types array.
             return GenericRepository.QueryMultipleObjects<AbsenceWithReasonDto>(query, new[] { typeof(AbsenceDto), typeof(ReasonDto) }, objects =>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
@@ -36,11 +37,18 @@ namespace time.track.utils
         /// </summary>
         public static string CheckGuidStartAndEndChars(string ids)
         {
-            return string.Join(",", (ids ?? string.Empty)
+            return string.Join(",", SplitIdList(ids).Where(id => id.Length > 0).Select(id => $"'{id}'"));
+        }
+
+        /// <summary>
+        /// The ids of a comma-separated list in which each id may be quoted.
+        /// </summary>
+        public static List<string> SplitIdList(string listIds)
+        {
+            return (listIds ?? string.Empty)
                 .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(id => id.Trim(' ', '\''))
-                .Where(id => id.Length > 0)
-                .Select(id => $"'{id}'"));
+                .ToList();
         }
 
         /// <summary>
