@@ -24,8 +24,8 @@ namespace time.track.tests
             return reason;
         }
 
-        private void AddAbsence(Guid idEmployees, ReasonDto reason, DateTime start, DateTime? deletedAt = null) =>
-            Insert(new AbsenceDto { IdAbsences = Guid.NewGuid(), IdEmployees = idEmployees, Reason = reason.IdReasons, StartDate = start, EndDate = start.AddHours(2), DeletedAt = deletedAt });
+        private void AddAbsence(Guid idEmployees, ReasonDto reason, DateTime start, DateTime? deletedAt = null, DateTime? end = null) =>
+            Insert(new AbsenceDto { IdAbsences = Guid.NewGuid(), IdEmployees = idEmployees, Reason = reason.IdReasons, StartDate = start, EndDate = end ?? start.AddHours(2), DeletedAt = deletedAt });
 
         [Fact]
         public void GetAbsencesWithReasonDtoGivesTheListedEmployeesLiveAbsencesInTheRange()
@@ -37,11 +37,12 @@ namespace time.track.tests
             AddAbsence(_ana, sick, Day.AddDays(10));
             AddAbsence(_ana, sick, Day.AddDays(3), deletedAt: DateTime.Now);
             AddAbsence(_rui, doctor, Day);
+            AddAbsence(_rui, sick, Day.AddDays(-1), end: Day.AddDays(8));
             AddAbsence(Guid.NewGuid(), sick, Day);
 
             var absences = _data.GetAbsencesWithReasonDto($"'{_ana}', '{_rui}',,", Day, Day.AddDays(7));
 
-            var expected = new[] { (_ana, Day.AddDays(1), "Doctor"), (_ana, Day.AddDays(2), "Sick"), (_rui, Day, "Doctor") }.OrderBy(a => a.Item1.ToString());
+            var expected = new[] { (_ana, Day.AddDays(1), "Doctor"), (_ana, Day.AddDays(2), "Sick"), (_rui, Day.AddDays(-1), "Sick"), (_rui, Day, "Doctor") }.OrderBy(a => a.Item1.ToString());
             Assert.Equal(expected, absences.Select(a => (a.Absence.IdEmployees, a.Absence.StartDate, a.Reason.Name)));
             Assert.Empty(_data.GetAbsencesWithReasonDto("", Day, Day.AddDays(7)));
         }

@@ -34,6 +34,9 @@ namespace time.track.tests
             Db.Execute("INSERT INTO Vacations (idVacations, idEmployees, startDate) VALUES (gen_random_uuid(), @Employee, @Date)", new { Employee = _ana.IdEmployees, Date = Monday });
             repository.Insert(new AbsenceDto { IdAbsences = Guid.NewGuid(), IdEmployees = _ana.IdEmployees, Reason = reason.IdReasons,
                 StartDate = Monday.AddDays(1).AddHours(9), EndDate = Monday.AddDays(1).AddHours(11) });
+            // Rui: absent from the Friday before up to Tuesday noon.
+            repository.Insert(new AbsenceDto { IdAbsences = Guid.NewGuid(), IdEmployees = _rui.IdEmployees, Reason = reason.IdReasons,
+                StartDate = Monday.AddDays(-3), EndDate = Monday.AddDays(1).AddHours(12) });
             Db.Execute("INSERT INTO Holidays (idHolidays, holidayDate) VALUES (gen_random_uuid(), @Date)", new { Date = Monday.AddDays(2) });
         }
 
@@ -53,7 +56,7 @@ namespace time.track.tests
             Assert.Equal(new[] { false, false, true, false, false, false }, ana.Select(c => c.IsHoliday));
             Assert.Equal(new[] { false, false, false, false, false, true }, ana.Select(c => c.IsWeekend));
             Assert.Equal(new[] { "08:00-17:00", "" }, ana.Skip(3).Take(2).Select(c => c.ScheduleInfo));
-            Assert.Equal("White/Red", calendar.Where(c => c.Name == "Rui").Select(c => $"{c.TextColor}/{c.BackColor}").ElementAt(2));
+            Assert.Equal(new[] { "Yellow/Purple", "Yellow/Purple", "White/Red" }, calendar.Where(c => c.Name == "Rui").Take(3).Select(c => $"{c.TextColor}/{c.BackColor}"));
         }
 
         [Fact]

@@ -11,10 +11,8 @@ namespace DataLayer
     public partial class DataLayer
     {
         /// <summary>
-        /// Loads the live absences of the given employees whose start or end falls within the
-        /// range, each paired with its reason, ordered by employee and then start date. An absence
-        /// that starts before the range and ends after it matches neither BETWEEN test and is not
-        /// returned.
+        /// Loads the live absences of the given employees that overlap the range, each paired with
+        /// its reason, ordered by employee and then start date.
         /// </summary>
         public List<AbsenceWithReasonDto> GetAbsencesWithReasonDto(string listIdEmployees, DateTime startDate, DateTime endDate)
         {
@@ -32,6 +30,7 @@ namespace DataLayer
                   AND (
                       a.startDate BETWEEN '{SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")}' AND '{SharedUtils.DateTimeToString(endDate, "yyyy-MM-dd HH:mm:ss")}'
                       OR a.endDate BETWEEN '{SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")}' AND '{SharedUtils.DateTimeToString(endDate, "yyyy-MM-dd HH:mm:ss")}'
+                      OR '{SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")}' BETWEEN a.startDate AND a.endDate
                   )
                 ORDER BY a.idEmployees, a.startDate";
             // The input is a comma-separated list, and each id may be quoted. For example, "'a1',

@@ -85,14 +85,14 @@ namespace time.track.logic.Objects
                         {
                             // Falls back to building the schedule on demand when the resume has
                             // none for that day.
-                            x = new Schedules(_logic, idEmployees, startDate, true, true, false).SchedulesDto;
+                            x = new Schedules(_logic, res.Employee.IdEmployees.ToString(), startDate, true, true, false).SchedulesDto;
                         }
 
                         string text2 = "Black";
                         string text3 = "White";
                         DataRow[] array = res.DtVacations.Select(string.Concat("startDate >= '", SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")
                                                                , "' AND startDate <= '", SharedUtils.DateTimeToString(SharedUtils.GetEndDay(startDate), "yyyy-MM-dd HH:mm:ss"), "'"));
-                        List<AbsenceWithReasonDto> dataAbsencesHours = res.ListAbsences.Where(absence => (absence.Absence.StartDate >= startDate && absence.Absence.StartDate <= SharedUtils.GetEndDay(startDate))).ToList();
+                        List<AbsenceWithReasonDto> dataAbsencesHours = res.ListAbsences.Where(absence => (absence.Absence.StartDate <= SharedUtils.GetEndDay(startDate) && absence.Absence.EndDate >= startDate)).ToList();
                                 
                         bool onAbsences = dataAbsencesHours.Count > 0;
                         List<Absences> listAbsences = new List<Absences>();
@@ -109,7 +109,7 @@ namespace time.track.logic.Objects
                             }
                         }
 
-                        isHoliday = _logic.Core.VerifyHolidays(startDate, idEmployees);
+                        isHoliday = _logic.Core.VerifyHolidays(startDate, res.Employee.IdEmployees.ToString());
                         // Colour priority is vacation, then absence, then holiday, then weekend,
                         // then the employee's schedule; a day matching none stays black on white.
                         if (array.Length != 0)

@@ -66,9 +66,10 @@ namespace time.track.logic.Reporting
             }
             catch (Exception ex)
             {
-                // Any failure is logged and the partly filled table, or null, is still returned to
-                // the caller.
+                // Any failure is logged and handed on to the caller, as rows before it may already
+                // be written back.
                 Log.Error("", ex);
+                throw;
             }
             return dtev;
         }
