@@ -8,7 +8,7 @@ root="$(cd "$(dirname "$0")/.." && pwd)"
 bin=/usr/lib/postgresql/15/bin
 data=/tmp/timetrack-pg
 port=54329
-schema="$root/002_DataLayer/src/schema.sql"
+schema="$root/DataLayer/schema.sql"
 db="timetrack_$(cksum < "$schema" | cut -d ' ' -f 1)"
 as_postgres() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
 
