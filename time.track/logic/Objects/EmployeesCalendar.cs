@@ -45,10 +45,9 @@ namespace time.track.logic.Objects
         /// </summary>
         public List<EmployeesCalendar> GetListEmployeesCalendar(string idEmployees, DateTime startDate, DateTime endDate)
         {
-            EmployeesCalendar av;
             _logger.Debug("GetListEmployeesCalendar");
-            List<EmployeesCalendar> aws = new List<EmployeesCalendar>();
-            string text;
+            List<EmployeesCalendar> listEmployeesCalendar = new List<EmployeesCalendar>();
+            string listIdEmployees;
 
             // The shared employee cache is filled lazily on first use and then reused by later
             // calls.
@@ -59,15 +58,15 @@ namespace time.track.logic.Objects
 
             if (string.IsNullOrEmpty(idEmployees))
             {
-                text = SharedUtils.ConvertDataTableToListString(_logic.Parameters.AllAuxTab.Employees, "idEmployees");
+                listIdEmployees = SharedUtils.ConvertDataTableToListString(_logic.Parameters.AllAuxTab.Employees, "idEmployees");
             }
             else
             {
-                text = SharedUtils.CheckGuidStartAndEndChars(idEmployees);
+                listIdEmployees = SharedUtils.CheckGuidStartAndEndChars(idEmployees);
             }
-            _logger.Debug($"idEmployees: {text}");
+            _logger.Debug($"idEmployees: {listIdEmployees}");
             DateTime firstDate = startDate;
-            foreach (EmployeesWorkResumeInformation res in _logic.Core.BuildEmployeesDataToWorkResume(text, startDate, endDate, false))
+            foreach (EmployeesWorkResumeInformation res in _logic.Core.BuildEmployeesDataToWorkResume(listIdEmployees, startDate, endDate, false))
             {
                 // startDate is moved forward by the inner loop, so it is reset for each employee.
                 startDate = firstDate;
@@ -75,90 +74,88 @@ namespace time.track.logic.Objects
                 {
                     try
                     {
-                        ScheduleDto x = null; 
+                        ScheduleDto schedule = null;
                         if (res != null)
                         {
-                            x = res.Schedules[startDate.Date];
+                            schedule = res.Schedules[startDate.Date];
                         }
 
-                        if (x == null)
+                        if (schedule == null)
                         {
                             // Falls back to building the schedule on demand when the resume has
                             // none for that day.
-                            x = new Schedules(_logic, res.Employee.IdEmployees.ToString(), startDate, true, true, false).SchedulesDto;
+                            schedule = new Schedules(_logic, res.Employee.IdEmployees.ToString(), startDate, true, true, false).SchedulesDto;
                         }
 
-                        string text2 = "Black";
-                        string text3 = "White";
-                        DataRow[] array = res.DtVacations.Select(string.Concat("startDate >= '", SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")
+                        string textColor = "Black";
+                        string backColor = "White";
+                        DataRow[] vacations = res.DtVacations.Select(string.Concat("startDate >= '", SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")
                                                                , "' AND startDate <= '", SharedUtils.DateTimeToString(SharedUtils.GetEndDay(startDate), "yyyy-MM-dd HH:mm:ss"), "'"));
                         List<AbsenceWithReasonDto> dataAbsencesHours = res.ListAbsences.Where(absence => (absence.Absence.StartDate <= SharedUtils.GetEndDay(startDate) && absence.Absence.EndDate >= startDate)).ToList();
                                 
                         bool onAbsences = dataAbsencesHours.Count > 0;
                         List<Absences> listAbsences = new List<Absences>();
 
-                        bool isHoliday;
                         if (onAbsences)
                         {
-                            foreach (var dr in dataAbsencesHours)
+                            foreach (var absence in dataAbsencesHours)
                             {
-                                listAbsences.Add(new Absences(_logic, dr.Absence.IdAbsences.ToString(), dr.Absence.StartDate, dr.Absence.EndDate
-                                    , dr.Reason.IdReasons.ToString(), dr.Absence.NumberDays, dr.Absence.Hours, dr.Absence.Minutes
-                                    , dr.Reason.DiscountFromExpectedHours == 1, dr.Reason.CountToEffectiveHours, dr.Reason.DiscountFromCompensatoryBreak
-                                    , dr.Reason.TextColor, dr.Reason.BackColor, dr.Reason.Name, dr.Reason.Abbreviation, dr.Reason.CountAsDayOff));
+                                listAbsences.Add(new Absences(_logic, absence.Absence.IdAbsences.ToString(), absence.Absence.StartDate, absence.Absence.EndDate
+                                    , absence.Reason.IdReasons.ToString(), absence.Absence.NumberDays, absence.Absence.Hours, absence.Absence.Minutes
+                                    , absence.Reason.DiscountFromExpectedHours == 1, absence.Reason.CountToEffectiveHours, absence.Reason.DiscountFromCompensatoryBreak
+                                    , absence.Reason.TextColor, absence.Reason.BackColor, absence.Reason.Name, absence.Reason.Abbreviation, absence.Reason.CountAsDayOff));
                             }
                         }
 
-                        isHoliday = _logic.Core.VerifyHolidays(startDate, res.Employee.IdEmployees.ToString());
+                        bool isHoliday = _logic.Core.VerifyHolidays(startDate, res.Employee.IdEmployees.ToString());
                         // Colour priority is vacation, then absence, then holiday, then weekend,
                         // then the employee's schedule; a day matching none stays black on white.
-                        if (array.Length != 0)
+                        if (vacations.Length != 0)
                         {
-                            text2 = _logic.Parameters.ParametersDto.VacationsTextColor;
-                            text3 = _logic.Parameters.ParametersDto.VacationsBackColor;
+                            textColor = _logic.Parameters.ParametersDto.VacationsTextColor;
+                            backColor = _logic.Parameters.ParametersDto.VacationsBackColor;
                         }
                         else if (onAbsences)
                         {
                             // The first absence of the day sets the colour when several fall on
                             // the same day.
-                            text2 = listAbsences.FirstOrDefault().TextColor;
-                            text3 = listAbsences.FirstOrDefault().BackColor;
+                            textColor = listAbsences.FirstOrDefault().TextColor;
+                            backColor = listAbsences.FirstOrDefault().BackColor;
                         }
                         else if (isHoliday)
                         {
-                            text2 = _logic.Parameters.ParametersDto.HolidaysTextColor;
-                            text3 = _logic.Parameters.ParametersDto.HolidaysBackColor;
+                            textColor = _logic.Parameters.ParametersDto.HolidaysTextColor;
+                            backColor = _logic.Parameters.ParametersDto.HolidaysBackColor;
                         }
                         else if (startDate.DayOfWeek == DayOfWeek.Sunday || startDate.DayOfWeek == DayOfWeek.Saturday)
                         {
-                            text2 = _logic.Parameters.ParametersDto.WeekendsTextColor;
-                            text3 = _logic.Parameters.ParametersDto.WeekendsBackColor;
+                            textColor = _logic.Parameters.ParametersDto.WeekendsTextColor;
+                            backColor = _logic.Parameters.ParametersDto.WeekendsBackColor;
                         }
-                        else if (x.EmployeeHasSchedule)
+                        else if (schedule.EmployeeHasSchedule)
                         {
-                            text2 = x.TextColor;
-                            text3 = x.Color;
+                            textColor = schedule.TextColor;
+                            backColor = schedule.Color;
                         }
-                        av = new EmployeesCalendar(_logic)
+                        listEmployeesCalendar.Add(new EmployeesCalendar(_logic)
                         {
                             Date = startDate,
                             IdEmployees = res.Employee.IdEmployees.ToString(),
                             Name = res.Employee.Name,
                             Number = res.Employee.Number,
-                            IdSchedules = x.IdSchedules.ToString(),
-                            ScheduleName = x.Name,
-                            ScheduleAbbreviation = x.Abbreviation,
-                            ScheduleInfo = Utils.GetStartStopSchedule(x),
-                            OnVacations = array.Length > 0,
+                            IdSchedules = schedule.IdSchedules.ToString(),
+                            ScheduleName = schedule.Name,
+                            ScheduleAbbreviation = schedule.Abbreviation,
+                            ScheduleInfo = Utils.GetStartStopSchedule(schedule),
+                            OnVacations = vacations.Length > 0,
                             VacationsCode = _logic.Parameters.ParametersDto.VacationsCode,
                             OnAbsences = onAbsences,
                             ListAbsences = listAbsences,
-                            BackColor = text3,
-                            TextColor = text2,
+                            BackColor = backColor,
+                            TextColor = textColor,
                             IsHoliday = isHoliday,
                             IsWeekend = startDate.DayOfWeek == DayOfWeek.Saturday || startDate.DayOfWeek == DayOfWeek.Sunday,
-                        };
-                        aws.Add(av);
+                        });
                     }
                     catch (Exception ex)
                     {
@@ -166,10 +163,10 @@ namespace time.track.logic.Objects
                     }
                     // The day is advanced whether or not the entry built; a day that throws is
                     // logged and left out.
-                    startDate = startDate.AddDays(1.0);
+                    startDate = startDate.AddDays(1);
                 }
             }
-            return aws;
+            return listEmployeesCalendar;
         }
     }
 }
