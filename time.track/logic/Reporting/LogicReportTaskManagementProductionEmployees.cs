@@ -33,9 +33,9 @@ namespace time.track.logic.Reporting
                         // no stored production record, which is never recalculated or written
                         // back.
                         if ((dtev.Rows[a]["indexProduction"].ToString() == "-1" || dtev.Rows[a]["packageHours"].ToString() == "-1" 
-                            || dtev.Rows[a]["accumulated"].ToString() == "-1") | recalc && dtev.Rows[a]["idTaskManagementProduction"].ToString() != "00000000-0000-0000-0000-000000000000")
+                            || dtev.Rows[a]["accumulated"].ToString() == "-1") | recalc && dtev.Rows[a]["idTaskManagementProduction"].ToString() != Guid.Empty.ToString())
                         {
-                            double dIndexProdution = pLogic.Core.RecalcTaskManagementProduction(dtev.Rows[a]["idEmployees"].ToString(),
+                            double dIndexProduction = pLogic.Core.RecalcTaskManagementProduction(dtev.Rows[a]["idEmployees"].ToString(),
                                                                 Convert.ToDateTime(dtev.Rows[a]["startDate"]), dtev.Rows[a]["idTaskManagement"].ToString(),
                                                                 Convert.ToInt32(dtev.Rows[a]["taskManagementIndexType"]), SharedUtils.GetDouble(dtev.Rows[a]["taskManagementIndexValue"], 0));
 
@@ -47,13 +47,13 @@ namespace time.track.logic.Reporting
                                 // - 90) / 2 = 15.
                                 dpackageHours = Math.Round(
                                     (SharedUtils.GetDouble(dtev.Rows[a]["average"], 0) * Convert.ToInt32(dtev.Rows[a]["numberMinutes"])
-                                    - dIndexProdution * Convert.ToInt32(dtev.Rows[a]["numberMinutes"]))
+                                    - dIndexProduction * Convert.ToInt32(dtev.Rows[a]["numberMinutes"]))
                                     / SharedUtils.GetDouble(dtev.Rows[a]["average"], 0), 2);
                             }
                             pLogic.DbMethods.changeTaskManagementProduction(
                                                     dtev.Rows[a]["idTaskManagementProduction"].ToString(),
-                                                    dIndexProdution, dpackageHours);
-                            dtev.Rows[a]["indexProduction"] = dIndexProdution;
+                                                    dIndexProduction, dpackageHours);
+                            dtev.Rows[a]["indexProduction"] = dIndexProduction;
                             dtev.Rows[a]["packageHours"] = dpackageHours;
                         }
 
