@@ -63,15 +63,13 @@ namespace DataLayer
                 INNER JOIN Department d ON e.idDepartment = d.idDepartment
                 WHERE e.deletedAt IS NULL AND e.idEmployees = @IdEmployees ";
 
-            var result = GenericRepository.QueryMultipleObjects<EmployeeDetailsDto>(query, new[] { typeof(EmployeeDto), typeof(DepartmentDto) }, objects =>
+            return GenericRepository.QueryMultipleObjects<EmployeeDetailsDto>(query, new[] { typeof(EmployeeDto), typeof(DepartmentDto) }, objects =>
             {
                 var employee = (EmployeeDto)objects[0];
                 var department = (DepartmentDto)objects[1];
                 return new EmployeeDetailsDto { Employee = employee, Department = department };
             }, new { IdEmployees = idEmployees }, "Split1")
                 .FirstOrDefault();
-
-            return result;
         }
 
         /// <summary>
@@ -166,15 +164,13 @@ namespace DataLayer
                 INNER JOIN Contracts c ON ec.idContract = c.idContract
                 WHERE ec.deletedAt IS NULL AND c.deletedAt IS NULL AND ec.idEmployee = @IdEmployees ";
 
-            var result = GenericRepository.QueryMultipleObjects<EmployeeContractAggregateDto>(query, new[] { typeof(EmployeeContractDto), typeof(ContractDto) }, objects =>
+            return GenericRepository.QueryMultipleObjects<EmployeeContractAggregateDto>(query, new[] { typeof(EmployeeContractDto), typeof(ContractDto) }, objects =>
             {
                 var employeeContract = (EmployeeContractDto)objects[0];
                 var contract = (ContractDto)objects[1];
                 return new EmployeeContractAggregateDto { EmployeeContract = employeeContract, Contract = contract };
             }, new { IdEmployees = idEmployees }, "Split1")
                 .ToList();
-
-            return result;
         }
     }
 }

@@ -18,9 +18,9 @@ namespace time.track.logic.Reporting
         /// </summary>
         public static List<AuditReport> GetData(Logic pLogic, DateTime? startDate = null, DateTime? endDate = null, string actionFilter = null)
         {
-            List<AuditLogDto> dt = pLogic.DbMethods.GetAuditLogDto(startDate, endDate, actionFilter);
+            List<AuditLogDto> auditLogs = pLogic.DbMethods.GetAuditLogDto(startDate, endDate, actionFilter);
             List<AuditReport> reportData = new List<AuditReport>();
-            foreach (AuditLogDto auditLog in dt)
+            foreach (AuditLogDto auditLog in auditLogs)
             {
                 // A log row whose employee id is not in the cached employee list is still
                 // reported, under the user name "Unknown".
